@@ -41,6 +41,7 @@ public sealed partial class WorldBrowserForm : Form
     private RadioButton HostsRadioButton;
     private LinkLabel linkLabel2;
     private Label label5;
+    private const string gameId = "worldbrowser";
 
     public WorldBrowserForm()
     {
@@ -61,6 +62,141 @@ public sealed partial class WorldBrowserForm : Form
     private delegate void MessageHandler(string message);
     private delegate void ToggleHandler(bool enabled);
 
+    private void AddRows(string roomid, string owner, string goals, string plays)
+    {
+        if (InvokeRequired)
+        {
+            Invoke(new RowUpdateHandler(AddRows), roomid, owner, goals, plays);
+            return;
+        }
+        listView1.Items.Add(new ListViewItem(new string[] { roomid, owner, goals, plays }));
+    }
+
+    private void SetStatus(string message)
+    {
+        if (InvokeRequired)
+        {
+            Invoke(new StatusHandler(SetStatus), message);
+            return;
+        }
+        statusText = message;
+        label5.Text = statusText;
+    }
+
+    private void WriteMessage(string message)
+    {
+        if (InvokeRequired)
+        {
+            Invoke(new MessageHandler(WriteMessage), message);
+            return;
+        }
+        console.AppendText(message + Environment.NewLine);
+    }
+
+    private void ToggleButtons(bool enabled)
+    {
+        if (InvokeRequired)
+        {
+            Invoke(new ToggleHandler(ToggleButtons), enabled);
+            return;
+        }
+        button1.Enabled = enabled;
+        linkLabel2.Enabled = enabled;
+        btnConnect.Enabled = enabled;
+    }
+
+    private void OnError(PlayerIOError error)
+    {
+        WriteMessage(error.Message);
+    }
+
+    private void btnLogin_Click(object sender, EventArgs e)
+    {
+        PlayerIO.QuickConnect.SimpleConnect(gameId, txtEmail.Text, txtPassword.Text, null, OnLoggedIn, OnError);
+    }
+
+    private void OnLoggedIn(Client client)
+    {
+        this.client = client;
+        SetStatus("Logged in");
+        ToggleButtons(true);
+    }
+
+    private void button1_Click(object sender, EventArgs e)
+    {
+        currentPage = 1;
+        ListWorlds();
+    }
+
+    private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+    {
+        currentPage++;
+        ListWorlds();
+    }
+
+    private void ListWorlds()
+    {
+        listView1.Items.Clear();
+        Dictionary<string, string> criteria = null;
+        if (txtStaffRooms.Checked)
+        {
+            criteria = new Dictionary<string, string> { { "staff", "true" } };
+        }
+        else if (txtSearchRooms.Checked)
+        {
+            criteria = new Dictionary<string, string> { { "name", txtSearch.Text } };
+        }
+        else if (HostsRadioButton.Checked)
+        {
+            criteria = new Dictionary<string, string> { { "owner", txtSearch.Text } };
+        }
+        client.Multiplayer.ListRooms("World" + code, criteria, (int)numRooms.Value, (currentPage - 1) * (int)numRooms.Value, OnRoomsListed, OnError);
+    }
+
+    private void OnRoomsListed(RoomInfo[] rooms)
+    {
+        List<WorldEntry> entries = new List<WorldEntry>();
+        foreach (RoomInfo room in rooms)
+        {
+            WorldEntry entry = new WorldEntry();
+            entry.roomid(room.Id);
+            entry.owner(room.RoomData["owner"]);
+            entry.goals(room.RoomData["goals"]);
+            entry.plays(room.RoomData["plays"]);
+            entries.Add(entry);
+        }
+        ListEntries = entries;
+        for (int i = 0; i < ListEntries.Count; i++)
+        {
+            client.BigDB.Load("Worlds", ListEntries[i].roomid(), new RowLoader { form = this, rowIndex = i }.OnRowLoaded, OnError);
+        }
+        SetStatus(rooms.Length + " rooms on page " + currentPage);
+    }
+
+    private void btnConnect_Click(object sender, EventArgs e)
+    {
+        if (pgcon != null)
+        {
+            pgcon.Disconnect();
+        }
+        roomid = listView1.SelectedItems.Count > 0 ? listView1.SelectedItems[0].Text : null;
+        client.Multiplayer.CreateJoinRoom(roomid, "World" + code, true, null, null, new FormContext { owner = this, worldId = roomid }.OnJoined, OnError);
+    }
+
+    private void listView1_ColumnClick(object sender, ColumnClickEventArgs e)
+    {
+        ListViewItemComparer sorter = listView1.ListViewItemSorter as ListViewItemComparer;
+        if (sorter == null || sorter.SortColumn != e.Column)
+        {
+            listView1.ListViewItemSorter = new ListViewItemComparer(e.Column);
+        }
+        else
+        {
+            sorter.Order = sorter.Order == SortOrder.Descending ? SortOrder.Ascending : SortOrder.Descending;
+        }
+        listView1.Sort();
+    }
+
     /// <summary>
     /// Pairs a world id with the form, so a callback can reach both.
     /// </summary>
@@ -68,6 +204,13 @@ public sealed partial class WorldBrowserForm : Form
     {
         public WorldBrowserForm owner;
         public string worldId;
+
+        public void OnJoined(Connection connection)
+        {
+            owner.pgcon = connection;
+            connection.OnDisconnect += new ConnectionContext { connection = connection, form = owner }.OnDisconnect;
+            owner.WriteMessage("Connected to " + worldId);
+        }
     }
 
     /// <summary>
@@ -77,6 +220,11 @@ public sealed partial class WorldBrowserForm : Form
     {
         public Connection connection;
         public WorldBrowserForm form;
+
+        public void OnDisconnect(object sender, string message)
+        {
+            form.WriteMessage(message);
+        }
     }
 
     /// <summary>
@@ -121,6 +269,18 @@ public sealed partial class ListViewItemComparer : System.Collections.IComparer
 {
     private int _columnNumber;
     private SortOrder _orderOfSort;
+
+    public int SortColumn
+    {
+        get { return _columnNumber; }
+        set { _columnNumber = value; }
+    }
+
+    public SortOrder Order
+    {
+        get { return _orderOfSort; }
+        set { _orderOfSort = value; }
+    }
 
     /// <summary>
     /// A new comparer starts at SortOrder.None. That compares like ascending, because only

@@ -67,6 +67,23 @@ internal static partial class IntegrityChecker
         checkValue += value;
     }
 
+    [Flags]
+    private enum CallerKind
+    {
+        Reflection = 1,
+        Unknown = 2,
+        External = 4,
+        Internal = 8
+    }
+
+    /// <summary>
+    /// The string table is not part of this source, so nothing fills the cache and every id gives null.
+    /// </summary>
+    internal static string GetString(int id)
+    {
+        return cache.Find(id);
+    }
+
     /// <summary>
     /// Open-addressing hash table with linear probing. The length is always a power of two, so key
     /// &amp; (length - 1) is always a valid index.

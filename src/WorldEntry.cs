@@ -11,4 +11,44 @@ sealed class WorldEntry
     public WorldEntry()
     {
     }
+
+    public string roomid()
+    {
+        return roomId;
+    }
+
+    public void roomid(string value)
+    {
+        roomId = value;
+    }
+
+    public string owner()
+    {
+        return pieName;
+    }
+
+    public void owner(string value)
+    {
+        pieName = value;
+    }
+
+    public string goals()
+    {
+        return pieFavorites;
+    }
+
+    public void goals(string value)
+    {
+        pieFavorites = value;
+    }
+
+    public string plays()
+    {
+        return pieVisits;
+    }
+
+    public void plays(string value)
+    {
+        pieVisits = value;
+    }
 }
