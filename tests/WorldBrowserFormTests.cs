@@ -75,15 +75,16 @@ public class WorldBrowserFormTests : IDisposable
     public void ColumnClicksSortNumbersAndReverse()
     {
         MethodInfo addRows = typeof(WorldBrowserForm).GetMethod("AddRows", BindingFlags.NonPublic | BindingFlags.Instance);
-        foreach (string goals in new[] { "120", "9", "45" })
-        {
-            addRows.Invoke(form, new object[] { "", "ann", goals, "1" });
-        }
+        addRows.Invoke(form, new object[] { "", "cid", "120", "1" });
+        addRows.Invoke(form, new object[] { "", "ann", "9", "1" });
+        addRows.Invoke(form, new object[] { "", "bob", "45", "1" });
         ListView list = Field<ListView>("listView1");
         Raise(list, "OnColumnClick", new ColumnClickEventArgs(2));
         Assert.Equal("9,45,120", Column(2));
         Raise(list, "OnColumnClick", new ColumnClickEventArgs(2));
         Assert.Equal("120,45,9", Column(2));
+        Raise(list, "OnColumnClick", new ColumnClickEventArgs(1));
+        Assert.Equal("ann,bob,cid", Column(1));
     }
 
     [Fact]
