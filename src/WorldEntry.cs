@@ -1,12 +1,12 @@
 /// <summary>
-/// Holds one world's id, name, favorites and visits, all as text.
+/// Holds one world's id, owner, goals and plays, all as text.
 /// </summary>
 sealed class WorldEntry
 {
     private string roomId;
-    private string pieName;
-    private string pieFavorites;
-    private string pieVisits;
+    private string roomOwner;
+    private string roomGoals;
+    private string roomPlays;
 
     public WorldEntry()
     {
@@ -24,31 +24,31 @@ sealed class WorldEntry
 
     public string owner()
     {
-        return pieName;
+        return roomOwner;
     }
 
     public void owner(string value)
     {
-        pieName = value;
+        roomOwner = value;
     }
 
     public string goals()
     {
-        return pieFavorites;
+        return roomGoals;
     }
 
     public void goals(string value)
     {
-        pieFavorites = value;
+        roomGoals = value;
     }
 
     public string plays()
     {
-        return pieVisits;
+        return roomPlays;
     }
 
     public void plays(string value)
     {
-        pieVisits = value;
+        roomPlays = value;
     }
 }
