@@ -309,7 +309,7 @@ public sealed partial class ListViewItemComparer : System.Collections.IComparer
         {
             returnVal = 1;
         }
-        if ((object)listviewX == (object)listviewY)
+        if (listviewX == listviewY)
         {
             returnVal = 0;
         }
